@@ -23,8 +23,8 @@ public class Bullet : MonoBehaviour {
 		// Hits only count during the extra-shot bonus; in other party states the shot passes
 		// through everything.
 		if (GameObject.Find("Party").GetComponent<Party>().state==Party.State.BONUS_EXTRA_SHOOT){
-		// A ball not in its normal state is ignored, so the shot flies on without exploding.
-		if (other.gameObject.GetComponent<Ball>() != null && other.gameObject.GetComponent<Ball>().state != Ball.State.NORMAL){
+		// A ball not fixed to the board is ignored, so the shot flies on without exploding.
+		if (other.gameObject.GetComponent<Ball>() != null && other.gameObject.GetComponent<Ball>().state != Ball.State.FIXED_TO_TOP){
 			return;
 		}
 		if (other.gameObject.GetComponent<Ball>() != null || other.gameObject.GetComponent<TopDownPusher>()!= null){
@@ -38,7 +38,7 @@ public class Bullet : MonoBehaviour {
 				
 		if (other.gameObject.GetComponent<Ball>() != null) {
 			Ball ball = other.gameObject.GetComponent<Ball>();
-			GameObject.Find("Party").GetComponent<Party>().Book(ball.topx,ball.topy);
+			GameObject.Find("Party").GetComponent<Party>().Book(ball.topx,ball.topy,null);
 			GameObject.Find("Party").GetComponent<Party>().AddScore(ball.Explode(0));
 		}
 		} 
