@@ -166,6 +166,8 @@ namespace UnityEngine {
 	public static class Engine {
 		public const float STEP = 0.02f;
 		internal static int frame, loadedLevel = -1, pendingLevel = -1;
+		/// <summary>How many scene loads have happened.</summary>
+		public static int loads;
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<Coroutine> coroutines = new List<Coroutine> ();
 		internal static List<(GameObject go, float due)> destroys = new List<(GameObject, float)> ();
@@ -208,6 +210,7 @@ namespace UnityEngine {
 				destroys.Clear ();
 				touching.Clear ();
 				loadedLevel = pendingLevel;
+				loads++;
 				pendingLevel = -1;
 				scenes [loadedLevel].build ();
 			}
