@@ -360,23 +360,23 @@ public class Party : MonoBehaviour {
 				}
 				if (Intent.GetWorld() is WorldEasy) {
 					if (Intent.level_id == 10) {
-						AchievementGG.ValidOnce("YOUR_ACHIEVEMENT_ID_EASY_10");
+						AchievementGG.ValidOnce(AchievementGG.ID_EASY_LEVEL_10);
 					}
 					if (Intent.level_id == 100) {
-						AchievementGG.ValidOnce("YOUR_ACHIEVEMENT_ID_EASY_100");
+						AchievementGG.ValidOnce(AchievementGG.ID_EASY_LEVEL_100);
 					}
 					if (Intent.level_id == 250) {
-						AchievementGG.ValidOnce("YOUR_ACHIEVEMENT_ID_EASY_250");
+						AchievementGG.ValidOnce(AchievementGG.ID_EASY_LEVEL_250);
 					}
 				} else if (Intent.GetWorld() is WorldNormal) {
 					if (Intent.level_id == 10) {
-						AchievementGG.ValidOnce("YOUR_ACHIEVEMENT_ID_NORMAL_10");
+						AchievementGG.ValidOnce(AchievementGG.ID_NORMAL_LEVEL_10);
 					}
 					if (Intent.level_id == 100) {
-						AchievementGG.ValidOnce("YOUR_ACHIEVEMENT_ID_NORMAL_100");
+						AchievementGG.ValidOnce(AchievementGG.ID_NORMAL_LEVEL_100);
 					}
 					if (Intent.level_id == 250) {
-						AchievementGG.ValidOnce("YOUR_ACHIEVEMENT_ID_NORMAL_250");
+						AchievementGG.ValidOnce(AchievementGG.ID_NORMAL_LEVEL_250);
 					}
 				}
 				go.transform.FindChild("GameOverText").GetComponent<TextMesh>().text = Language.Auto(
@@ -401,7 +401,7 @@ public class Party : MonoBehaviour {
 				go.transform.FindChild("NextLevelButton").gameObject.SetActive(false);
 				go.transform.FindChild("GameOverText").GetComponent<TextMesh>().text = Language.Auto(
 					"You lose !\nTry again !",
-					"Perdu !\n0Réessaie !",
+					"Perdu !\nRéessaie !",
 					"Perdido !\nInténtalo de nuevo !");
 			}
 			

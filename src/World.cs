@@ -23,7 +23,7 @@ public abstract class World {
 	}
 
 	public bool Exists(int _id) {
-		return _id >=0 && _id < Count ();
+		return _id >=1 && _id <= Count ();
 	}
 
 	/// <summary>

@@ -191,12 +191,28 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void LoseCostsALifeAndWithoutLivesTheGameSendsAway () {
+	public void WinningTheLastLevelButOneGoesOnToTheLastThenBackToLevels () {
 		Fresh ();
+		Level ("Easy", 9);
+		Shoot (Ball.Kind.RED);
+		Run ("tap NextLevelButton", "wait 2.5");
+		Assert.Equal (("game", 10), (Scene, Intent.level_id));
+		Run ("wait 3");
+		Assert.Contains ("achievement ACHIEVEMENT_ID_EASY_LEVEL_10 100\n", Shoot (Ball.Kind.RED));
+		Run ("tap NextLevelButton", "wait 2.5");
+		Assert.Equal ("levels", Scene);
+		Run ("tap Level10", "wait 3");
+		Assert.DoesNotContain ("achievement", Shoot (Ball.Kind.RED));
+		Assert.Equal (10, PlayerPrefs.GetInt ("best_level_passed"));
+	}
+
+	[Fact]
+	public void LoseCostsALifeAndWithoutLivesTheGameSendsAway () {
+		Fresh ("French");
 		Level ("Easy", 1);
 		for (int shot = 0; Party.state != Party.State.GAME_OVER && shot < 20; shot++)
 			Shoot (shot % 2 == 0 ? Ball.Kind.BLUE : Ball.Kind.YELLOW);
-		Assert.Equal ("You lose !\nTry again !", Text ("GameOverText"));
+		Assert.Equal ("Perdu !\nRéessaie !", Text ("GameOverText"));
 		Assert.Null (GameObject.Find ("NextLevelButton"));
 		Assert.Equal (4, PlayerPrefs.GetInt ("life"));
 		Assert.True (Math.Abs (long.Parse (PlayerPrefs.GetString ("life_start_time")) - LifeText.time ()) < 60);

@@ -53,8 +53,10 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void EachWorldHasTenLevels () {
+	public void EachWorldHasTenLevelsNumberedFromOne () {
 		foreach (World.Worlds w in Enum.GetValues (typeof (World.Worlds)))
 			Assert.Equal (10, World.GetWorld (w).Count ());
+		World easy = World.GetWorld (World.Worlds.REALLY_EASY);
+		Assert.Equal ((false, true, true, false), (easy.Exists (0), easy.Exists (1), easy.Exists (10), easy.Exists (11)));
 	}
 }
