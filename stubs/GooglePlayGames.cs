@@ -70,7 +70,7 @@ namespace GooglePlayGames {
 }
 
 namespace GooglePlayGames.BasicApi {
-	public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
+	public enum DataSource { ReadCacheOrNetwork }
 
 	public enum ConflictResolutionStrategy { UseLongestPlaytime }
 
@@ -83,7 +83,7 @@ namespace GooglePlayGames.BasicApi {
 }
 
 namespace GooglePlayGames.BasicApi.SavedGame {
-	public enum SavedGameRequestStatus { Success, AuthenticationError, InternalError }
+	public enum SavedGameRequestStatus { Success }
 
 	public interface ISavedGameMetadata {
 		string Filename { get; }

@@ -41,7 +41,6 @@ namespace UnityEngine {
 			Engine.objects.Add (this);
 		}
 
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && inScene && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public T AddComponent<T> () where T : Component, new () {
