@@ -17,11 +17,18 @@ public class LifeText : MonoBehaviour {
 		return System.DateTimeOffset.UtcNow.ToUnixTimeSeconds ();
 	}
 
+	/// <summary>
+	/// The refill clock's start, as Party stores it; now when nothing is stored.
+	/// </summary>
+	static long StartTime () {
+		return long.Parse (PlayerPrefs.GetString ("life_start_time", string.Empty + time ()));
+	}
+
 	void Update () {
 		int life = PlayerPrefs.GetInt ("life", LIFE_MAX);
 		if (life < LIFE_MAX) {
 			// One life back for each whole period since the start time, which moves on by as much.
-			long start = long.Parse (PlayerPrefs.GetString ("life_start_time", string.Empty + time ()));
+			long start = StartTime ();
 			long periods = (time () - start) / REFILL_PERIOD;
 			if (periods > 0) {
 				life = (int) System.Math.Min (LIFE_MAX, life + periods);
@@ -40,7 +47,7 @@ public class LifeText : MonoBehaviour {
 	/// There are no device notifications here: it logs when the lives will be full again.
 	/// </summary>
 	public static void ActivateNotification () {
-		long start = long.Parse (PlayerPrefs.GetString ("life_start_time", string.Empty + time ()));
+		long start = StartTime ();
 		int missing = LIFE_MAX - PlayerPrefs.GetInt ("life", LIFE_MAX);
 		Debug.Log ("Lives full again at " + (start + missing * REFILL_PERIOD));
 	}
