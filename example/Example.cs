@@ -82,7 +82,7 @@ public static class Example {
 			foreach (GameObject o in Engine.ActiveObjects) {
 				SpriteRenderer sprite = o.GetComponent<SpriteRenderer> ();
 				TextMesh text = o.GetComponent<TextMesh> ();
-				Console.WriteLine (o.name + " (" + o.transform.position.x.ToString ("0.##") + ", " + o.transform.position.y.ToString ("0.##") + ")"
+				Console.WriteLine (o.name + " (" + Coordinate (o.transform.position.x) + ", " + Coordinate (o.transform.position.y) + ")"
 					+ (sprite != null && sprite.enabled && sprite.sprite != null ? " sprite " + sprite.sprite.name : "")
 					+ (text != null && text.text != "" ? " text " + text.text : ""));
 			}
@@ -102,6 +102,11 @@ public static class Example {
 
 	static float F (string s) {
 		return float.Parse (s, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Two decimals, with no "-0" for a value that rounds to zero.</summary>
+	static string Coordinate (float f) {
+		return (Math.Round (f, 2) + 0).ToString ("0.##");
 	}
 
 	static string Letter (Ball ball) {
