@@ -9,10 +9,16 @@ using UnityEngine;
 
 public static class Example {
 	public static void Main () {
-		Setup ();
+		bool started = false;
 		string line;
-		while ((line = Console.ReadLine ()) != null)
+		while ((line = Console.ReadLine ()) != null) {
+			// `signin` lines read before any other command hold for the game's first start.
+			if (!started && !line.TrimStart ().StartsWith ("signin")) {
+				Setup ();
+				started = true;
+			}
 			Command (line);
+		}
 	}
 
 	/// <summary>Registers the scenes and prefabs, loads `start` and runs its first frames.</summary>
@@ -211,7 +217,7 @@ public static class Example {
 		GameObject panel = Make ("GameOverPanel", 0, 0, null, "panel");
 		panel.Add<GuessAd> (g => { g.mode = GuessAd.Mode.AFTER_DELAY; g.delay = 1; g.level = AdsManager.HIGH; });
 		Make ("LaunchedBubblesText", 0, 2, panel.transform, null, "");
-		Make ("IntTracker", 0, 1.5f, panel.transform, null, "0").Add<IntTracker> (t => t.prefix = "Score : ");
+		Make ("IntTracker", 0, 1.5f, panel.transform, null, "Score : 0").Add<IntTracker> (t => t.prefix = "Score : ");
 		Make ("GameOverText", 0, 1, panel.transform, null, "");
 		Make ("Highscore", 0, 0.5f, panel.transform, null, "");
 		Button<GoNextLevel> ("NextLevelButton", 0, -0.5f, null, panel.transform);
@@ -264,7 +270,7 @@ public static class Example {
 			for (int i = 0; i < 3; i++) {
 				World.Worlds world = (World.Worlds) i;
 				GameObject button = Button<SelectWorld> (names [i], 0, 1 - i, s => s.world = world);
-				Make ("percent", 1, 0, button.transform, null, "").Add<IntTracker> (t => t.suffix = " %");
+				Make ("percent", 1, 0, button.transform, null, "0 %").Add<IntTracker> (t => t.suffix = " %");
 			}
 		});
 		Scene ("levels", () => {

@@ -8,7 +8,8 @@ public class SelectLevel : MonoBehaviour {
 	}
 
 	private void OnMouseUp() {
-		// The world and mode were set by SelectWorld; the level is the last choice before playing.
+		// The world was set by SelectWorld; a level is always played in the normal mode.
+		Intent.gameMode = GameMode.NORMAL;
 		Intent.level_id = level;
 		Application.LoadLevel("game");
 	}

@@ -94,8 +94,10 @@ public class JobTests {
 	[Fact]
 	public void LevelButtonPlaysThatLevel () {
 		Fresh ();
-		Level ("Normal", 3);
-		Assert.Equal (3, Intent.level_id);
+		Run ("tap Play", "tap Normal");
+		Intent.gameMode = GameMode.ARCADE;
+		Run ("tap Level3", "wait 3");
+		Assert.Equal ((3, GameMode.NORMAL), (Intent.level_id, Intent.gameMode));
 		Assert.StartsWith ("G G G R R R R G G R R\n R R R R R R R R R B\nB B B Y Y Y G G R R R\n", Board ());
 	}
 
