@@ -24,6 +24,13 @@ public class Ball : Poolable {
 	void Start () {
 	}
 	protected override void OnActive(bool _active) {
+		// A ball back from the pool is shown again, off the board, with no fall and no speed.
+		if (_active) {
+			transform.parent = null;
+			GetComponent<SpriteRenderer>().enabled = true;
+			GetComponent<Rigidbody2D>().gravityScale = 0;
+			GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+		}
 	}
 	
 	/// <summary>
@@ -94,7 +101,7 @@ public class Ball : Poolable {
 		GetComponent<ParticleSystem>().Play();
 		GetComponent<SpriteRenderer>().enabled = false;
 
-		Repool(1);
+		StartCoroutine(Repool(1));
 		
 		SetState(State.EXPLODED);
 		return 3;
@@ -170,7 +177,7 @@ public class Ball : Poolable {
 			break;
 		}
 		if (transform.position.y < -7.04f) {
-			Repool(0);
+			StartCoroutine(Repool(0));
 		}
 	}
 

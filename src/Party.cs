@@ -411,9 +411,9 @@ public class Party : MonoBehaviour {
 			go.transform.FindChild("GameOverText").GetComponent<TextMesh>().text = string.Empty;
 		}
 		
-		// Both modes compare against the same stored highscore key.
+		// Both modes show the arcade highscore; only an arcade score can beat it or be reported.
 		int highscore = PlayerPrefs.GetInt("highscore_arcade", 0);
-		if (GetScore() > highscore) {
+		if (Intent.gameMode == GameMode.ARCADE && GetScore() > highscore) {
 			PlayerPrefs.SetInt("highscore_arcade", GetScore());
 			highscore = GetScore();
 			go.transform.FindChild("Highscore").GetComponent<TextMesh>().text = Language.Auto(
@@ -429,7 +429,7 @@ public class Party : MonoBehaviour {
 		if (PlayerPrefs.GetInt("gpg_refused", 0) == 0 
             	|| PlayerPrefs.GetInt("HasGrantedAtLeastOnce", 0) == 1) {
 			Action<bool> onSuccess = delegate(bool successed) {
-				if (successed) {
+				if (successed && Intent.gameMode == GameMode.ARCADE) {
 					Social.ReportScore(GetScore(), "YOUR_LEADERBOARD_ID", delegate(bool success) {
 						// ok
 					});

@@ -7,8 +7,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 /// <summary>
 /// Syncs each world's best result with a Play Games saved game named "BubbleShooterDeluxeSave".
-/// Save uploads the local bests and Load overwrites them; either one ends in onSuccess or onError
-/// once the snapshot request is made.
+/// Save uploads the local bests and Load overwrites them from a readable save; either one ends in
+/// onSuccess or onError once the snapshot request is made.
 /// </summary>
 class SaveSystem
 {
@@ -45,11 +45,10 @@ class SaveSystem
 		ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
 
 
-		// When copies conflict, the one with the longest played time wins. SaveGame records
-		// Time.time, the seconds since the app started, as that played time.
+		// When copies conflict, the one saved last wins.
 		savedGameClient.OpenWithAutomaticConflictResolution("BubbleShooterDeluxeSave",
 		                                                    DataSource.ReadCacheOrNetwork,
-		                                                    ConflictResolutionStrategy.UseLongestPlaytime,
+		                                                    ConflictResolutionStrategy.UseMostRecentlySaved,
 		                                                    OnSavedGameSelected);
 	}
 
@@ -86,10 +85,9 @@ class SaveSystem
 
 	void OnSavedGameDataRead(SavedGameRequestStatus status, byte[] data)
 	{
-		if (status == SavedGameRequestStatus.Success)
+		if (status == SavedGameRequestStatus.Success && BytesToPlayerPrefs(data))
 		{
 			// handle processing the byte array data
-			BytesToPlayerPrefs(data);
 			onSuccess.Invoke();
 		}
 		else
@@ -104,8 +102,7 @@ class SaveSystem
 		TimeSpan playedTime = TimeSpan.FromSeconds(Time.time);
 		ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
 
-		// Played time and description both come from Time.time, so a save made early in a session
-		// can lose a conflict to an older save from a longer session.
+		// Played time and description both come from Time.time, the seconds since the app started.
 		SavedGameMetadataUpdate updatedMetadata = new SavedGameMetadataUpdate.Builder()
 			.WithUpdatedPlayedTime(TimeSpan.FromSeconds(Time.time))
 				.WithUpdatedDescription("Saved game at " + Time.time)
@@ -139,14 +136,17 @@ class SaveSystem
 	}
 
 	//We put data inside the Player preferences
-	private void BytesToPlayerPrefs(byte[] src)
+	private bool BytesToPlayerPrefs(byte[] src)
 	{
-		// A blob that fails to deserialize yields zeros, which then replace the local bests.
+		// A blob that fails to deserialize leaves the local bests as they are.
 		StorableV1 pdst = StorableV1.FromBytes(src);
+		if (pdst == null)
+			return false;
 		
 		// These keys match the ones BestSucceed reads, so restored values show up immediately.
 		PlayerPrefs.SetInt(World.GetWorld (World.Worlds.REALLY_EASY).PrefsKey(), pdst.best_easy);
 		PlayerPrefs.SetInt(World.GetWorld (World.Worlds.NORMAL).PrefsKey(), pdst.best_normal);
 		PlayerPrefs.SetInt(World.GetWorld (World.Worlds.NORMAL2).PrefsKey(), pdst.best_normal2);	
+		return true;
 	}
 }

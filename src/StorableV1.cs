@@ -12,7 +12,7 @@ public class StorableV1 : ISerializable
 	public int best_normal2;
 
 	/// <summary>
-	/// Empty constructor; FromBytes uses it to return zeros for an unreadable save.
+	/// Empty constructor.
 	/// </summary>
 	public StorableV1()
 	{
@@ -23,8 +23,8 @@ public class StorableV1 : ISerializable
 	{
 		//Get values from info.
 		this.best_easy = (int)info.GetValue("best_easy", typeof(int));
-		// These keys must match GetObjectData. Renaming one makes existing saves fail to load and
-		// fall back to zeros.
+		// These keys must match GetObjectData. Renaming one makes existing saves fail to load, and
+		// Load then reports an error.
 		this.best_normal = (int)info.GetValue("best_normal", typeof(int));
 		this.best_normal2 = (int)info.GetValue("best_normal2", typeof(int));
 	}
@@ -55,12 +55,12 @@ public class StorableV1 : ISerializable
 			{
 				IFormatter formatter = new BinaryFormatter();
 				// Only the StorableV1 type name is accepted. Anything else throws, and the catch
-				// below turns that into an empty save.
+				// below turns that into null.
 				formatter.Binder = new StorableBinder();
 				return (StorableV1) formatter.Deserialize (ms);
 			}
 		} catch (System.Exception) { //Only if corrupted save file
-			return new StorableV1();
+			return null;
 		}
 	}
 

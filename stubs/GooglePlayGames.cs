@@ -72,7 +72,7 @@ namespace GooglePlayGames {
 namespace GooglePlayGames.BasicApi {
 	public enum DataSource { ReadCacheOrNetwork }
 
-	public enum ConflictResolutionStrategy { UseLongestPlaytime }
+	public enum ConflictResolutionStrategy { UseMostRecentlySaved }
 
 	public class PlayGamesClientConfiguration {
 		public class Builder {

@@ -117,10 +117,12 @@ public class JobTests {
 		Run ("tap NextBall");
 		Assert.Equal ((next, player), (Party.playerBall.GetComponent<Ball> ().kind, Party.nextBall.kind));
 
+		int pooled = Party.ballPool.Count ();
 		string sounds = Shoot (Ball.Kind.RED, "-3 -1.2");
 		Assert.Equal (12, sounds.Split ("sound touched").Length - 1);
 		Assert.Equal (12 * 3 + 5, Party.GetScore ());
 		Run ("wait 2");
+		Assert.Equal (pooled + 12 + 5, Party.ballPool.Count ());
 		Assert.Equal ("41", Text ("Score"));
 	}
 
@@ -180,13 +182,15 @@ public class JobTests {
 	[Fact]
 	public void WinStoresTheBestLevelShowsThePanelAndGoesOn () {
 		Fresh ();
+		PlayerPrefs.SetInt ("highscore_arcade", 5);
 		Level ("Easy", 1);
 		string output = Shoot (Ball.Kind.RED);
 		Assert.Contains ("sound win", output);
 		Assert.Equal (1, PlayerPrefs.GetInt ("best_level_passed"));
 		Assert.Equal ("Launched bubbles : 1", Text ("LaunchedBubblesText"));
 		Assert.Equal ("You win !", Text ("GameOverText"));
-		Assert.Equal ("New highscore !", Text ("Highscore"));
+		Assert.Equal (("Highscore : 5", 5), (Text ("Highscore"), PlayerPrefs.GetInt ("highscore_arcade")));
+		Assert.DoesNotContain ("YOUR_LEADERBOARD_ID", output);
 		Assert.Null (GameObject.Find ("ShowLeaderboard"));
 		Run ("tap NextLevelButton", "wait 2.5");
 		Assert.Equal (("game", 2), (Scene, Intent.level_id));
@@ -279,7 +283,9 @@ public class JobTests {
 		Fresh ();
 		PlayerPrefs.SetInt ("best_level_passed", 4);
 		PlayerPrefs.SetInt ("best_level_passed_normal_2", 2);
-		Run ("tap Cloud", "tap Save");
+		Run ("tap Cloud", "tap Load");
+		Assert.Equal (("Error !", 4), (Text ("Load"), PlayerPrefs.GetInt ("best_level_passed")));
+		Run ("tap Save");
 		Assert.Equal ("Done !", Text ("Save"));
 		PlayerPrefs.SetInt ("best_level_passed", 0);
 		PlayerPrefs.SetInt ("best_level_passed_normal", 7);

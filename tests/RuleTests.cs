@@ -13,14 +13,14 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void StorableRoundTripsAndUnreadableOrForeignBytesGiveZeros () {
+	public void StorableRoundTripsAndUnreadableOrForeignBytesGiveNothing () {
 		StorableV1 saved = StorableV1.FromBytes (new StorableV1 { best_easy = 3, best_normal = 5, best_normal2 = 9 }.ToBytes ());
 		Assert.Equal ((3, 5, 9), (saved.best_easy, saved.best_normal, saved.best_normal2));
 
-		Assert.Equal (0, StorableV1.FromBytes (new byte[] { 1, 2, 3 }).best_easy);
+		Assert.Null (StorableV1.FromBytes (new byte[] { 1, 2, 3 }));
 		MemoryStream foreign = new MemoryStream ();
 		new BinaryFormatter ().Serialize (foreign, new Impostor ());
-		Assert.Equal (0, StorableV1.FromBytes (foreign.ToArray ()).best_easy);
+		Assert.Null (StorableV1.FromBytes (foreign.ToArray ()));
 	}
 
 	[Fact]
