@@ -47,7 +47,7 @@ public class Party : MonoBehaviour {
 		SetScore(0);
 		
 		// Out of lives sends the player away before any pool or board setup happens.
-		if (PlayerPrefs.GetInt("life", 5) <= 0) {
+		if (PlayerPrefs.GetInt("life", LifeText.LIFE_MAX) <= 0) {
 			Application.LoadLevel("out_of_lives");
 			return;
 		}
