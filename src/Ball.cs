@@ -211,7 +211,7 @@ public class Ball : Poolable {
 
 	void ReadyToLaunch() {
 		if (GameObject.Find("Party").GetComponent<Party>().state == Party.State.WAITING_FOR_PLAYER_TO_PLAY) {
-			Vector2 mouse = (Vector2) Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector2 mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			Vector2 direction = new Vector2(mouse.x - transform.position.x, mouse.y - transform.position.y);
 			direction.Normalize();
 
@@ -236,7 +236,7 @@ public class Ball : Poolable {
 	/// </summary>
 	void TowardFixToTop() {
 		Vector2 pos = worldTopPosition();
-		Vector2 cur = (Vector2) transform.localPosition;
+		Vector2 cur = transform.localPosition;
 		
 		Vector2 distance = new Vector2(pos.x - cur.x, pos.y - cur.y);
 		// if distance is near
@@ -278,7 +278,7 @@ public class Ball : Poolable {
 	Vector2 discreteTopPosition() {
 		Vector2 result;
 		result = new Vector2();
-		Vector2 cur = (Vector2) transform.localPosition;
+		Vector2 cur = transform.localPosition;
 
 		result.y = (cur.y + 0.32f + 0.08f) / -0.55f;
 		result.y = Mathf.RoundToInt(result.y);

@@ -234,7 +234,6 @@ public class Party : MonoBehaviour {
 	}
 	
 	public void LaunchedBallHasArrived(int x, int y) {
-		bool explosive = launchedBall.GetExplosive();
 		StartCoroutine(CheckBoard());
 	}
     

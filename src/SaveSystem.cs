@@ -99,7 +99,6 @@ class SaveSystem
 
 	void SaveGame (ISavedGameMetadata game, byte[] savedData)
 	{
-		TimeSpan playedTime = TimeSpan.FromSeconds(Time.time);
 		ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
 
 		// Played time and description both come from Time.time, the seconds since the app started.
