@@ -16,6 +16,4 @@ public class GoAchievements : MonoBehaviour {
 		});
 		return;
 	}
-	
-	private static System.Action<bool> iv;
 }

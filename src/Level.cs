@@ -7,8 +7,6 @@ public class Level
 
 	int[,] grid;
 
-	private static IsBall iz;
-
 	public Level ()
 	{
 		// Default layout: the first five rows are filled with balls.
